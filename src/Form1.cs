@@ -290,9 +290,9 @@ namespace SmartSystemsDeviceResetTool
             }
             finally
             {
-                // Releases the COM object on every path, including when the constructor or the
-                // write throws.
-                if (connection != null)
+                // Releases the COM object on every path, including when the write throws; an
+                // object that is not a COM object has nothing to release.
+                if (connection != null && System.Runtime.InteropServices.Marshal.IsComObject(connection))
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(connection);
             }
         }
