@@ -271,8 +271,8 @@ namespace SmartSystemsDeviceResetTool
         }
 
         /// <summary>
-        /// Sends one message to the given destination's queue. Any failure is swallowed, so the
-        /// caller gets no sign the command wasn't queued.
+        /// Sends one message to the given destination's queue. A failure is shown to the user, so
+        /// a command that wasn't queued doesn't pass for one that was.
         /// </summary>
         internal static void writeMessageToIQueue(string message, string destination, string action)
         {
@@ -284,9 +284,9 @@ namespace SmartSystemsDeviceResetTool
 
                 connection.WriteToIQueueRequested(message, destination, action);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                /* ignore any exceptions */
+                MessageBox.Show("The reset command could not be sent to the device.\r\n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
             finally
             {

@@ -15,6 +15,7 @@ namespace SmartSystemsDeviceResetTool
     public class ProgramTests
     {
         private readonly List<string> captions = new List<string>();
+        private bool queueWriteFails;
 
         private string Run(string commandLine, params DialogResult[] answers)
         {
@@ -32,6 +33,8 @@ namespace SmartSystemsDeviceResetTool
             };
             TextWriter console = Console.Out;
             var output = new StringWriter();
+            if (queueWriteFails)
+                output.Dispose();
             Console.SetOut(output);
             timer.Start();
             try
@@ -64,6 +67,14 @@ namespace SmartSystemsDeviceResetTool
             Assert.Equal(Queued("dev2", "Clean"), Run("dev2 Clean Online c k 20 3.41", DialogResult.Yes));
             Assert.Equal("", Run("dev2 Clean Online c k 20 3.41", DialogResult.No));
             Assert.Equal(new[] { "Are you sure?", "Are you sure?" }, captions);
+        }
+
+        [Fact]
+        public void FailedQueueWriteIsShown()
+        {
+            queueWriteFails = true;
+            Run("dev1 Warm Online computer 7xx 751 3.40", DialogResult.OK);
+            Assert.Equal(new[] { "Error" }, captions);
         }
 
         [Theory]
