@@ -259,8 +259,6 @@ namespace SmartSystemsDeviceResetTool
 
                     string msg = doc.OuterXml;
 
-                    // The queue write drops any errors, so the tool exits the same way whether or
-                    // not the command was queued.
                     Form1.writeMessageToIQueue(msg, deviceAddress, "Set");
 
             }
