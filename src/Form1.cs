@@ -100,8 +100,8 @@ namespace SmartSystemsDeviceResetTool
                                         // Drops the "wm" prefix, so "wm5.0" gives "5.0" and
                                         // "wm6.1" gives "6.1".
                                         string wmTemp = mtos.Substring(2);
-                                        System.Globalization.CultureInfo enUSFormat = System.Globalization.CultureInfo.InstalledUICulture;
-                                        System.Globalization.NumberFormatInfo nfi = (System.Globalization.NumberFormatInfo)enUSFormat.NumberFormat.Clone();
+                                        System.Globalization.CultureInfo installedCulture = System.Globalization.CultureInfo.InstalledUICulture;
+                                        System.Globalization.NumberFormatInfo nfi = (System.Globalization.NumberFormatInfo)installedCulture.NumberFormat.Clone();
                                         // Forcing "." as the decimal separator makes "5.0" parse
                                         // the same way on machines whose culture uses a comma.
                                         nfi.NumberDecimalSeparator = ".";
@@ -124,8 +124,8 @@ namespace SmartSystemsDeviceResetTool
                                     // Drops the "wince" prefix, so "wince5.0" gives "5.0" and
                                     // passes, while "wince4.2" gives 4.2 and is refused.
                                     string wceTemp = mtos.Substring(5);
-                                    System.Globalization.CultureInfo enUSFormat = System.Globalization.CultureInfo.InstalledUICulture;
-                                    System.Globalization.NumberFormatInfo nfi = (System.Globalization.NumberFormatInfo)enUSFormat.NumberFormat.Clone();
+                                    System.Globalization.CultureInfo installedCulture = System.Globalization.CultureInfo.InstalledUICulture;
+                                    System.Globalization.NumberFormatInfo nfi = (System.Globalization.NumberFormatInfo)installedCulture.NumberFormat.Clone();
                                     nfi.NumberDecimalSeparator = ".";
                                     double wceValue = Convert.ToDouble(wceTemp, nfi);
                                     if(wceValue < 5.0)
@@ -160,8 +160,8 @@ namespace SmartSystemsDeviceResetTool
 
                 try
                 {
-                    System.Globalization.CultureInfo enUSFormat = System.Globalization.CultureInfo.InstalledUICulture;
-                    System.Globalization.NumberFormatInfo nfi = (System.Globalization.NumberFormatInfo)enUSFormat.NumberFormat.Clone();
+                    System.Globalization.CultureInfo installedCulture = System.Globalization.CultureInfo.InstalledUICulture;
+                    System.Globalization.NumberFormatInfo nfi = (System.Globalization.NumberFormatInfo)installedCulture.NumberFormat.Clone();
                     nfi.NumberDecimalSeparator = ".";
 
                     ssRef = Convert.ToDouble(temp, nfi);
@@ -175,8 +175,8 @@ namespace SmartSystemsDeviceResetTool
                         // "3.40"; input with no dot throws on parts[1] and leaves ssRef at 0.
                         string[] parts = temp.Split(".".ToCharArray());
                         string srRefTemp = parts[0] + "." + parts[1];
-                        System.Globalization.CultureInfo enUSFormat = System.Globalization.CultureInfo.InstalledUICulture;
-                        System.Globalization.NumberFormatInfo nfi = (System.Globalization.NumberFormatInfo)enUSFormat.NumberFormat.Clone();
+                        System.Globalization.CultureInfo installedCulture = System.Globalization.CultureInfo.InstalledUICulture;
+                        System.Globalization.NumberFormatInfo nfi = (System.Globalization.NumberFormatInfo)installedCulture.NumberFormat.Clone();
                         nfi.NumberDecimalSeparator = ".";
 
                         ssRef = Convert.ToDouble(srRefTemp, nfi);

@@ -102,8 +102,8 @@ namespace SmartSystemsDeviceResetTool
                                         // "wm6.5" becomes 6.5, which is at least 5.0 and is
                                         // supported.
                                         string wmTemp = mtos.Substring(2);
-                                        System.Globalization.CultureInfo enUSFormat = System.Globalization.CultureInfo.InstalledUICulture;
-                                        System.Globalization.NumberFormatInfo nfi = (System.Globalization.NumberFormatInfo)enUSFormat.NumberFormat.Clone();
+                                        System.Globalization.CultureInfo installedCulture = System.Globalization.CultureInfo.InstalledUICulture;
+                                        System.Globalization.NumberFormatInfo nfi = (System.Globalization.NumberFormatInfo)installedCulture.NumberFormat.Clone();
                                         // A fixed "." separator keeps "5.0" from failing or giving
                                         // the wrong value on cultures that use a comma.
                                         nfi.NumberDecimalSeparator = ".";
@@ -126,8 +126,8 @@ namespace SmartSystemsDeviceResetTool
                                     // "wince6.0" becomes 6.0; "wince" alone leaves an empty
                                     // string, which fails to parse and is refused.
                                     string wceTemp = mtos.Substring(5);
-                                    System.Globalization.CultureInfo enUSFormat = System.Globalization.CultureInfo.InstalledUICulture;
-                                    System.Globalization.NumberFormatInfo nfi = (System.Globalization.NumberFormatInfo)enUSFormat.NumberFormat.Clone();
+                                    System.Globalization.CultureInfo installedCulture = System.Globalization.CultureInfo.InstalledUICulture;
+                                    System.Globalization.NumberFormatInfo nfi = (System.Globalization.NumberFormatInfo)installedCulture.NumberFormat.Clone();
                                     nfi.NumberDecimalSeparator = ".";
                                     double wceValue = Convert.ToDouble(wceTemp, nfi);
                                     if (wceValue < 5.0)
@@ -162,8 +162,8 @@ namespace SmartSystemsDeviceResetTool
 
                 try
                 {
-                    System.Globalization.CultureInfo enUSFormat = System.Globalization.CultureInfo.InstalledUICulture;
-                    System.Globalization.NumberFormatInfo nfi = (System.Globalization.NumberFormatInfo)enUSFormat.NumberFormat.Clone();
+                    System.Globalization.CultureInfo installedCulture = System.Globalization.CultureInfo.InstalledUICulture;
+                    System.Globalization.NumberFormatInfo nfi = (System.Globalization.NumberFormatInfo)installedCulture.NumberFormat.Clone();
                     nfi.NumberDecimalSeparator = ".";
 
                     ssRef = Convert.ToDouble(temp, nfi);
@@ -177,8 +177,8 @@ namespace SmartSystemsDeviceResetTool
                         // the minimum; a value with no dot throws and ssRef stays 0.
                         string[] parts = temp.Split(".".ToCharArray());
                         string srRefTemp = parts[0] + "." + parts[1];
-                        System.Globalization.CultureInfo enUSFormat = System.Globalization.CultureInfo.InstalledUICulture;
-                        System.Globalization.NumberFormatInfo nfi = (System.Globalization.NumberFormatInfo)enUSFormat.NumberFormat.Clone();
+                        System.Globalization.CultureInfo installedCulture = System.Globalization.CultureInfo.InstalledUICulture;
+                        System.Globalization.NumberFormatInfo nfi = (System.Globalization.NumberFormatInfo)installedCulture.NumberFormat.Clone();
                         nfi.NumberDecimalSeparator = ".";
 
                         ssRef = Convert.ToDouble(srRefTemp, nfi);
