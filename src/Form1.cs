@@ -174,12 +174,12 @@ namespace SmartSystemsDeviceResetTool
                         // Keeps only the first two dot-separated parts, so "3.40.1" becomes
                         // "3.40"; input with no dot throws on parts[1] and leaves ssRef at 0.
                         string[] parts = temp.Split(".".ToCharArray());
-                        string srRefTemp = parts[0] + "." + parts[1];
+                        string ssRefTemp = parts[0] + "." + parts[1];
                         System.Globalization.CultureInfo installedCulture = System.Globalization.CultureInfo.InstalledUICulture;
                         System.Globalization.NumberFormatInfo nfi = (System.Globalization.NumberFormatInfo)installedCulture.NumberFormat.Clone();
                         nfi.NumberDecimalSeparator = ".";
 
-                        ssRef = Convert.ToDouble(srRefTemp, nfi);
+                        ssRef = Convert.ToDouble(ssRefTemp, nfi);
                     }
                     catch
                     {

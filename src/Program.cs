@@ -176,12 +176,12 @@ namespace SmartSystemsDeviceResetTool
                         // For three-part versions, "3.40.2" is cut to "3.40" = 3.4, which meets
                         // the minimum; a value with no dot throws and ssRef stays 0.
                         string[] parts = temp.Split(".".ToCharArray());
-                        string srRefTemp = parts[0] + "." + parts[1];
+                        string ssRefTemp = parts[0] + "." + parts[1];
                         System.Globalization.CultureInfo installedCulture = System.Globalization.CultureInfo.InstalledUICulture;
                         System.Globalization.NumberFormatInfo nfi = (System.Globalization.NumberFormatInfo)installedCulture.NumberFormat.Clone();
                         nfi.NumberDecimalSeparator = ".";
 
-                        ssRef = Convert.ToDouble(srRefTemp, nfi);
+                        ssRef = Convert.ToDouble(ssRefTemp, nfi);
                     }
                     catch
                     {
